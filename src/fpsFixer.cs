@@ -1,0 +1,32 @@
+using UnityEngine;
+using System.Collections;
+
+public class fpsFixer : MonoBehaviour
+{
+    public bool removeMaterials;
+    public bool replaceShader;
+    public bool removeContourDrawable = true;
+
+    void Awake()
+    {
+        Shader shader = Shader.Find("Unlit/Transparent");
+        Renderer[] renderers = GetComponentsInChildren<Renderer>();
+
+        Collider[] colliders = GetComponentsInChildren<Collider>();
+        // Every collider on this object and its children is destroyed, so none of them receive
+        // clicks or physics contacts.
+        foreach (Collider collider in colliders)
+        {
+            Collider.Destroy(collider);
+        }
+    }
+
+    IEnumerable Start()
+    {
+        AsyncOperation complete = Resources.UnloadUnusedAssets();
+        do
+        {
+        } while (!complete.isDone);
+        yield break;
+    }
+}
