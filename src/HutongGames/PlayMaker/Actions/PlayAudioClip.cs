@@ -33,10 +33,6 @@ namespace HutongGames.PlayMaker.Actions
       ScenarioUtils.PlaySound(clip,volume.Value, speed.Value);
       
       Fsm.Event(startEvent);
-      
-      
-      if(finishEvent != null)
-        Finish();
     }
 
     public override void OnUpdate()

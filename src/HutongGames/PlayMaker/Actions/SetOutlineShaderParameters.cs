@@ -39,13 +39,14 @@ namespace HutongGames.PlayMaker.Actions
 				Finish ();			
 		}
 		
-		/// <summary>
-		/// Each frame walks the full hierarchy of every object, whatever recursive holds.
-		/// </summary>
 		public override void OnUpdate ()
 		{
 			for(int i = 0; i < objs.Length; i++){
-				RecursiveSetParam( objs[i].Value.gameObject );
+				if(recursive.Value){
+					RecursiveSetParam( objs[i].Value.gameObject );
+				}else{
+					SetParam( objs[i].Value.gameObject );
+				}
 			}
 		}
 		

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Looker : MonoBehaviour
+{
+	public Transform lookObject;
+}
