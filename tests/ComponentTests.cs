@@ -23,6 +23,9 @@ public class ComponentTests : SceneTest
 		CaptureLog(() => second.gameObject.SendMessage("OnMouseDown"));
 		Assert.Equal(MageAppUIViewMode.InAppView, AppState.Instance.UIViewMode);
 		AppState.Instance.lockWidgets = true;
+		AppState.Instance.UIViewMode = MageAppUIViewMode.Normal;
+		CaptureLog(() => first.gameObject.SendMessage("OnMouseDown"));
+		Assert.Equal(MageAppUIViewMode.Normal, AppState.Instance.UIViewMode);
 
 		var reset = new GameObject("Scene").AddComponent<ResetTouchCounts>();
 

@@ -42,6 +42,14 @@ public class MaterialAndSoundActionTests : SceneTest
 		Assert.Null(store.Value);
 	}
 
+	static GameObject Apple(Material shared, out MeshRenderer leaf)
+	{
+		var apple = new GameObject("Apple");
+		Renderer(apple, shared);
+		leaf = Renderer(Child(apple, "Leaf"), shared);
+		return apple;
+	}
+
 	static PlayAudioClip Meow()
 	{
 		Resources.Add("Sounds/Meow", AudioClip.Create("Meow", 13230, 1, 44100, false));
@@ -89,10 +97,8 @@ public class MaterialAndSoundActionTests : SceneTest
 		var original = new Material(Shader.Find("Sprite")) { name = "Apple", mainTexture = texture };
 		original.SetTexture("_AlphaMap", alphaMap);
 		Shader.Find("Shadow/Flat").properties.AddRange(new[] { "_AlphaMap", "_MainTex_Alpha" });
-		var apple = new GameObject("Apple");
-		Renderer(apple, original);
-		var leaf = Child(apple, "Leaf");
-		Renderer(leaf, original);
+		var apple = Apple(original, out var leafRenderer);
+		var leaf = leafRenderer.gameObject;
 		var stem = Child(apple, "Stem");
 
 		Run(apple, new RZ_CreateShadowObject { color = new FsmColor { Value = new Color(0.1f, 0.1f, 0.1f) }, sourceName = false, Alpha = true, OptionallyShader = "Shadow/Flat" });
@@ -117,17 +123,14 @@ public class MaterialAndSoundActionTests : SceneTest
 	public void CreateShadowObjectOnTheOwnerAloneKeepsNamesAndRunsEveryFrame()
 	{
 		var original = new Material(Shader.Find("Sprite"));
-		var apple = new GameObject("Apple");
-		Renderer(apple, original);
-		var leaf = Child(apple, "Leaf");
-		Renderer(leaf, original);
+		var apple = Apple(original, out var leaf);
 
 		var fsm = Run(apple, new RZ_CreateShadowObject { color = new FsmColor(), sourceName = true, Alpha = false, OptionallyShader = "", isRecursive = false, everyFrame = true });
 
 		Assert.Equal("Action", fsm.ActiveStateName);
 		Assert.Equal("Apple", apple.name);
 		Assert.Same(Shader.Find("Unlit/AlphaSelfIllumWithFade"), apple.GetComponent<Renderer>().material.shader);
-		Assert.Same(original, leaf.GetComponent<Renderer>().sharedMaterial);
+		Assert.Same(original, leaf.sharedMaterial);
 	}
 
 	[Fact]
@@ -152,9 +155,7 @@ public class MaterialAndSoundActionTests : SceneTest
 	public void OutlineParametersAreClampedOntoEachRendererEveryFrame()
 	{
 		var shared = new Material(Shader.Find("Custom/OutlineShader"));
-		var apple = new GameObject("Apple");
-		Renderer(apple, shared);
-		var leaf = Renderer(Child(apple, "Leaf"), shared);
+		var apple = Apple(shared, out var leaf);
 		Outline(apple, true);
 		Engine.Frame(0.1f);
 
@@ -172,9 +173,7 @@ public class MaterialAndSoundActionTests : SceneTest
 	public void OutlineWithoutRecursionLeavesChildrenAloneOnEveryFrame()
 	{
 		var shared = new Material(Shader.Find("Custom/OutlineShader"));
-		var apple = new GameObject("Apple");
-		Renderer(apple, shared);
-		var leaf = Renderer(Child(apple, "Leaf"), shared);
+		var apple = Apple(shared, out var leaf);
 		Outline(apple, false);
 		Engine.Frame(0.1f);
 		Engine.Frame(0.1f);
