@@ -82,12 +82,6 @@ namespace UnityEngine
 			return Engine.objects.FirstOrDefault(go => go.activeInHierarchy && go.name == name);
 		}
 
-		public void SendMessage(string methodName, object value)
-		{
-			foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray())
-				Engine.Send(behaviour, methodName, value);
-		}
-
 		public void SendMessage(string methodName)
 		{
 			foreach (var behaviour in components.OfType<MonoBehaviour>().ToArray())

@@ -25,8 +25,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
 		/// <summary>
 		/// Carried out at the end of the current frame, as Unity does.
 		/// </summary>

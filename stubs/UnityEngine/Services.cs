@@ -9,8 +9,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-
-		public static float time { get { return (float)Engine.time; } }
 	}
 
 	public static class Input
@@ -34,7 +32,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class Debug
