@@ -127,6 +127,12 @@ public class MeshSliserTests : SceneTest
 		material.SetVector("_PosScale", new Vector4(0, 0.5f, 1, 1));
 		Run(picture, action);
 		Assert.True(action.point1.Value == new Vector2(0, 0.75f) && action.point2.Value == new Vector2(1, 0.75f));
+
+		material.SetFloat("_Angle", -60f);
+		material.SetVector("_PosScale", new Vector4(0, 0, 1, 1));
+		Run(picture, action);
+		Near(new Vector2(0.21132487f, 1), action.point1.Value);
+		Near(new Vector2(0.78867513f, 0), action.point2.Value);
 	}
 
 	[Fact]
@@ -146,5 +152,7 @@ public class MeshSliserTests : SceneTest
 		Assert.Equal("Bad", Swipe(Vector2.zero, Vector2.one, 0.4f, 0.5f, 0.6f, 0.5f));
 		Assert.Equal("Good", Swipe(new Vector2(0, 0.5f), new Vector2(1, 0.5f), 0.45f, 0.5f, 0.55f, 0.5f));
 		Assert.Equal("Good", Swipe(new Vector2(0.5f, 1), new Vector2(0.5f, 0), 0.5f, 0.45f, 0.5f, 0.55f));
+		Assert.Equal("Good", Swipe(new Vector2(0.21132487f, 1), new Vector2(0.78867513f, 0), 0.51f, 0.48268f, 0.49f, 0.51732f));
+		Assert.Equal("Bad", Swipe(new Vector2(0.21132487f, 1), new Vector2(0.78867513f, 0), 0.49f, 0.48268f, 0.51f, 0.51732f));
 	}
 }

@@ -437,8 +437,8 @@ namespace HutongGames.PlayMaker.Actions {
             }
             else
             {
-                if (k1x > 0 && k1x < 1) point1.Value = new Vector2(k1x, 1); else point1.Value = new Vector2(0, k1y);
-                if (k2x > 0 && k2x < 1) point2.Value = new Vector2(k2x, 0); else point2.Value = new Vector2(1, k2y);
+                if (k2x > 0 && k2x < 1) point1.Value = new Vector2(k2x, 1); else point1.Value = new Vector2(0, k1y);
+                if (k1x > 0 && k1x < 1) point2.Value = new Vector2(k1x, 0); else point2.Value = new Vector2(1, k2y);
             }
             // Points are turned back into offsets from the bounds, scaled by lossyScale, and added
             // to the position.
@@ -531,8 +531,8 @@ namespace HutongGames.PlayMaker.Actions {
                 }
                 else
                 {
-                    if (k1x > 0 && k1x < 1) pIn = new Vector2(k1x, 1); else pIn = new Vector2(0, k1y);
-                    if (k2x > 0 && k2x < 1) pOut = new Vector2(k2x, 0); else pOut = new Vector2(1, k2y);
+                    if (k2x > 0 && k2x < 1) pIn = new Vector2(k2x, 1); else pIn = new Vector2(0, k1y);
+                    if (k1x > 0 && k1x < 1) pOut = new Vector2(k1x, 0); else pOut = new Vector2(1, k2y);
                 }
             }
             storeIn.Value = pIn;
