@@ -128,13 +128,10 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 			return _appDomains.SafeGet(RuntimePlatform.Android, new Dictionary<string, AppDomainSettings>());
 		}
 		set {
-			if(value == null){
-				if(_appDomains == null){
-					_appDomains = new Dictionary<RuntimePlatform, Dictionary<string, AppDomainSettings>>();
-				}
-			}else{
-				// When value is not null, this writes into _appDomains without creating it first,
-				// so the getter must have run at least once before this setter is used.
+			if(_appDomains == null){
+				_appDomains = new Dictionary<RuntimePlatform, Dictionary<string, AppDomainSettings>>();
+			}
+			if(value != null){
 				_appDomains.SafeSet(RuntimePlatform.Android, value);
 			}
 		}

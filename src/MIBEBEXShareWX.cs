@@ -157,9 +157,11 @@ public class MIBEBEXShareWX : ButtonWidget
         {
             Debug.Log("unity点击了分享按钮");
             // AndroidJavaClass works only in an Android player.
-            AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-            currentActivity.Call("shareWX");
+            using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                currentActivity.Call("shareWX");
+            }
         }
         else
         {

@@ -16,9 +16,10 @@ public class RZ_AccelerometerIconsMover : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-        // Turning stops once the z angle reaches 50 degrees; eulerAngles returns 0 to 360, so a
-        // tilt past zero to the left reads as about 350 and also stops.
-        if (Mathf.Abs(transform.eulerAngles.z) < 50)
+        // Turning stops once the z angle reaches 50 degrees either way, read as -180 to 180;
+        // a tilt back toward zero still turns it.
+        float angle = Mathf.DeltaAngle(0f, transform.eulerAngles.z);
+        if (Mathf.Abs(angle) < 50 || angle * Input.acceleration.x < 0)
         {
 			// Angle change per frame is tilt times frame time times speed, for example 0.5 * 0.02
 			// * 50 = 0.5 degrees.

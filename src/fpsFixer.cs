@@ -21,11 +21,12 @@ public class fpsFixer : MonoBehaviour
         }
     }
 
-    IEnumerable Start()
+    IEnumerator Start()
     {
         AsyncOperation complete = Resources.UnloadUnusedAssets();
         do
         {
+            yield return null;
         } while (!complete.isDone);
         yield break;
     }

@@ -78,11 +78,14 @@ public class ComponentTests : SceneTest
 		Engine.Frame(0.02f);
 		Assert.Equal(50.4f, icons.transform.eulerAngles.z, 4);
 
-		icons.transform.eulerAngles = Vector3.zero;
 		Input.acceleration = new Vector3(-0.5f, 0, 0);
 		Engine.Frame(0.02f);
+		Assert.Equal(49.9f, icons.transform.eulerAngles.z, 4);
+
+		icons.transform.eulerAngles = Vector3.zero;
 		Engine.Frame(0.02f);
-		Assert.Equal(359.5f, icons.transform.eulerAngles.z, 4);
+		Engine.Frame(0.02f);
+		Assert.Equal(359f, icons.transform.eulerAngles.z, 4);
 	}
 
 	[Fact]
@@ -97,10 +100,14 @@ public class ComponentTests : SceneTest
 		root.AddComponent<fpsFixer>();
 		var outside = new GameObject("Outside").AddComponent<Collider>();
 
-		root.SetActive(true);
-		Engine.Frame(0.1f);
+		var log = CaptureLog(() =>
+		{
+			root.SetActive(true);
+			Engine.Frame(0.1f);
+		});
 
 		Assert.Empty(root.GetComponentsInChildren<Collider>());
+		Assert.Contains("unused assets unloaded", log);
 		Assert.True(outside);
 	}
 

@@ -129,8 +129,13 @@ public class MaterialAndSoundActionTests : SceneTest
 
 		Assert.Equal("Action", fsm.ActiveStateName);
 		Assert.Equal("Apple", apple.name);
-		Assert.Same(Shader.Find("Unlit/AlphaSelfIllumWithFade"), apple.GetComponent<Renderer>().material.shader);
+		var shadow = apple.GetComponent<Renderer>().material;
+		Assert.Same(Shader.Find("Unlit/AlphaSelfIllumWithFade"), shadow.shader);
 		Assert.Same(original, leaf.sharedMaterial);
+		Engine.Frame(0.1f);
+		Assert.False(shadow);
+		Assert.True(apple.GetComponent<Renderer>().material);
+		Assert.True(original);
 	}
 
 	[Fact]
@@ -205,6 +210,9 @@ public class MaterialAndSoundActionTests : SceneTest
 
 		Assert.Empty(oldPlane.casters);
 		Assert.Equal(new[] { caster }, newPlane.casters);
+		Assert.Same(newPlane, caster.ShadowPlane);
+
+		Assert.Equal("Done", Run(cat, new SetShadowPlane { shadowPlane = new FsmGameObject { Value = new GameObject("Rug") } }).ActiveStateName);
 		Assert.Same(newPlane, caster.ShadowPlane);
 	}
 

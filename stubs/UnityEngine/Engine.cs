@@ -155,6 +155,7 @@ namespace UnityEngine
 					go.transform.SetParent(null);
 					DestroyNow(go);
 				}
+				else obj.destroyed = true;
 			}
 		}
 

@@ -72,6 +72,7 @@ namespace UnityEngine
 
 		public static AsyncOperation UnloadUnusedAssets()
 		{
+			Debug.Log("Resources: unused assets unloaded");
 			return new AsyncOperation { isDone = true };
 		}
 	}
@@ -85,7 +86,7 @@ namespace UnityEngine
 	/// <summary>
 	/// There is no Android player here: each call is written to the log.
 	/// </summary>
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		readonly string _name;
 
@@ -101,6 +102,8 @@ namespace UnityEngine
 		{
 			Debug.Log("Android: " + _name + "." + methodName + "(" + string.Join(", ", args) + ")");
 		}
+
+		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

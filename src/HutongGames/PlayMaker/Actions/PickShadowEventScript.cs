@@ -19,6 +19,7 @@ namespace HutongGames.PlayMaker.Actions
     {
       GameObject go = Fsm.GetOwnerDefaultTarget(gameObject);
       GameObject parent = ParentShadow.Value;
+      bool found = false;
       // A match needs ParentGO's name and an x/y distance below Distance. z is ignored.
       for (int i = 0; i < parent.transform.childCount; i ++)
       {
@@ -27,10 +28,11 @@ namespace HutongGames.PlayMaker.Actions
         {
           // Every match overwrites store, so the last matching child in index order is kept.
           store.Value = child;
+          found = true;
           Fsm.Event(CorrectShadowFounded);
         }
       }
-      Fsm.Event(Not);
+      if (!found) Fsm.Event(Not);
       Finish();
     }
 

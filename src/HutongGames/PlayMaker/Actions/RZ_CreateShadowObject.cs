@@ -120,6 +120,7 @@ namespace HutongGames.PlayMaker.Actions
                 shadowMat.SetVector("_OutlineColor", new Vector4(0, 0, 0, 0));
 
                 mesh.material = shadowMat;
+                UnityEngine.Object.Destroy(mainMat);
             }
 
         }

@@ -20,7 +20,7 @@ namespace HutongGames.PlayMaker.Actions
                 Shadow2DCaster shadowCaster = go.GetComponent<Shadow2DCaster>();
                 Shadow2DPlane casterPlane = plane.GetComponent<Shadow2DPlane>();
 
-                if (shadowCaster)
+                if (shadowCaster && casterPlane)
                 {
                     // The caster is detached from its previous plane first, so it is never
                     // registered with two planes.
