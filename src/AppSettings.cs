@@ -760,8 +760,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 				}
 				_bundleVersions.SafeSet(_activeAppType, value);
 
-				string ver = value;
-				Version version = GetVersion(ver);
+				GetVersion(value);
 			}
 		} // end BundleVersion
 		
@@ -794,8 +793,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 		[ShowInInspector]
 		public string AppId {
 			get {
-				var appId = BundleIdentifier;
-				return appId;			
+				return BundleIdentifier;
 			}
 			private set {
 				if(_appIds == null){
@@ -821,11 +819,9 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 			get {
 				// For a Single app, both the full and lite ids resolve to that app's own bundle
 				// id.
-				string appId = ActiveAppType == MageAppType.Single ? 
+				return ActiveAppType == MageAppType.Single ? 
 					GetBundleIdentifier(MageAppType.Single): 
 					GetBundleIdentifier(MageAppType.Full);
-
-				return appId;
 			}
 			private set {
 			}
@@ -838,20 +834,16 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 		[ShowInInspector]
 		public string LiteVersionAppId {
 			get {
-				string appId = ActiveAppType == MageAppType.Single ? 
+				return ActiveAppType == MageAppType.Single ? 
 					GetBundleIdentifier(MageAppType.Single): 
 					GetBundleIdentifier(MageAppType.Lite);
-
-				return appId;
 			}
 			private set {
 			}
 		} // end LiteVersionAppId
 
 		public string GetFullVersionUri() {
-			string liClick = "http://home.example/";
-			
-			return liClick;
+			return "http://home.example/";
 		} // end GetFullVersionUri
 
 		public string GetUriInStore(string appId = null) {
@@ -859,9 +851,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 				appId = AppId;				
 			}
 			
-			string liClick = "http://home.example/";
-
-			return liClick;
+			return "http://home.example/";
 		} // end GetUriInStore
 
 		string _fullVersionAppUrlScheme = string.Empty;
@@ -882,11 +872,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 		} // end GetFullVersionAppUrl
 			
 		public string GetAppsDevUri() {
-			string devUri = string.Empty;
-					
-			devUri = "http://home.example/";
-			
-			return devUri;
+			return "http://home.example/";
 		} // end GetAppsDevUri
 
 		[InspectorDivider]
@@ -1055,8 +1041,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 				}
 
 				// An app type missing from the map reads as not split.
-				bool _valid = _splitBinary.SafeGet(_activeAppType, false);
-				return _valid;
+				return _splitBinary.SafeGet(_activeAppType, false);
 			}
 			set {
 				if(_splitBinary == null){
@@ -1072,8 +1057,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 
 		public bool isAndroid {
 			get {
-				bool isAndroid = true;
-				return isAndroid;
+				return true;
 			}
 		} // end isAndroid
 
@@ -1114,8 +1098,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 					};
 				}
 				
-				var pValue = value;
-				_usePatchOBB.SafeSet(_activeAppType, pValue);
+				_usePatchOBB.SafeSet(_activeAppType, value);
 			}
 		} // end usePatchOBB
 		

@@ -128,7 +128,7 @@ public class MIBEBEXShareWX : ButtonWidget
         // Создаем UIView
         if (isCreatedUI)
         {
-            var viewInstance = (GameObject)Instantiate(_handleView);
+            var viewInstance = Instantiate(_handleView);
             if (UIContainer)
             {
                 // The Inspector position is overwritten with fixed offsets on every creation.

@@ -48,8 +48,8 @@ namespace HutongGames.PlayMaker.Actions
       {
         IsThisFirstRound.Value = false;
         // The child is found by name, e.g. "7_NUM".
-        GameObject child = global::MgUnityExtension.FindChild(go, string.Empty + CorrectNumber.Value + "_NUM");
-        if ((bool)child)
+        GameObject child = MgUnityExtension.FindChild(go, string.Empty + CorrectNumber.Value + "_NUM");
+        if (child)
           storeResult.Value = child;
       }
       

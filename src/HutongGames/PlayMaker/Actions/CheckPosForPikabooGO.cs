@@ -38,7 +38,7 @@ namespace HutongGames.PlayMaker.Actions
             good = false;
           }
         }
-      };
+      }
       
       if (childCount2 > 0)
       {
@@ -49,7 +49,7 @@ namespace HutongGames.PlayMaker.Actions
             good = false;
           }
         }
-      };
+      }
 
       storeValue.Value = good;
 

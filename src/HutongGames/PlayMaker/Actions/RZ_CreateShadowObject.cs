@@ -85,7 +85,7 @@ namespace HutongGames.PlayMaker.Actions
 
                 // The random number only keeps material names apart for debugging; it has no other
                 // use.
-                shadowMat.name = String.Format("{0}_ID{1}_mat", trans.name, UnityEngine.Random.Range(0, (Int16.MaxValue) + UnityEngine.Random.Range(-50, 378)));
+                shadowMat.name = String.Format("{0}_ID{1}_mat", trans.name, UnityEngine.Random.Range(0, Int16.MaxValue + UnityEngine.Random.Range(-50, 378)));
 
                 shadowMat.color = color.Value;
                 shadowMat.mainTexture = mainMat.mainTexture;

@@ -14,21 +14,16 @@ namespace HutongGames.PlayMaker.Actions
         /// </summary>
         public ShopGetRandSound()
         {
-            FsmString tmp0 = new FsmString();
-            tmp0.UseVariable = true;
-            this.clipName = tmp0;
-
-            FsmObject tmp1 = new FsmObject();
-            tmp1.UseVariable = true;
-            this.storeClip = tmp1;
+            this.clipName = new FsmString { UseVariable = true };
+            this.storeClip = new FsmObject { UseVariable = true };
         }
 
         public override void OnEnter()
         {
-            UnityEngine.AudioClip _clip = UnityEngine.Resources.Load("Shop/" + clipName) as UnityEngine.AudioClip;
+            UnityEngine.AudioClip clip = UnityEngine.Resources.Load("Shop/" + clipName) as UnityEngine.AudioClip;
 
             // Falls back to an empty clip, so storeClip is never left null.
-            storeClip.Value = _clip != null ? _clip : new UnityEngine.AudioClip();
+            storeClip.Value = clip != null ? clip : new UnityEngine.AudioClip();
             Finish();
         }
 
