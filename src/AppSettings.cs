@@ -627,7 +627,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 	[Serializable]
 	public class AppInformation : BaseObject {
 		
-		const string defaultSuffixBundleId 				= "com.example";
+		const string defaultPrefixBundleId 				= "com.example";
 		const string defaultCompanyName 				= "SAMPLE STUDIO";
 		const string defaultProductName 				= "dummy";
 		[InspectorOrder(1.1)]
@@ -719,14 +719,14 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 			if(Regex.IsMatch(ver, bundleVersionPattern)){
 				var match = Regex.Match(ver, bundleVersionPattern);
 				try{
-					Version _ver = new Version(match.Groups[0].Value);
+					Version parsed = new Version(match.Groups[0].Value);
 
-					int major = _ver.Major < 0 ? 1 : _ver.Major;
-					int minor = _ver.Minor < 0 ? 0 : _ver.Minor;
-					int build = _ver.Build < 0 ? 0 : _ver.Build;
-					int reversion = _ver.Revision < 0 ? 0 : _ver.Revision;
+					int major = parsed.Major < 0 ? 1 : parsed.Major;
+					int minor = parsed.Minor < 0 ? 0 : parsed.Minor;
+					int build = parsed.Build < 0 ? 0 : parsed.Build;
+					int revision = parsed.Revision < 0 ? 0 : parsed.Revision;
 					
-					version = new Version(major, minor, build, reversion);
+					version = new Version(major, minor, build, revision);
 				}catch{
 					
 				}
@@ -952,7 +952,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 				// An empty map is replaced by one holding only the Android default prefix.
 				if(_prefixBundleId.Count < 1){
 					_prefixBundleId = new Dictionary<RuntimePlatform, string>() {
-						{ RuntimePlatform.Android, defaultSuffixBundleId }
+						{ RuntimePlatform.Android, defaultPrefixBundleId }
 					};
 				}
 
@@ -975,7 +975,7 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 			}else if(_prefixBundleId.ContainsKey(RuntimePlatform.Android)){
 				return _prefixBundleId[RuntimePlatform.Android];
 			}
-			return defaultSuffixBundleId;
+			return defaultPrefixBundleId;
 		} // end GetSafePrefixBundleId
 
 		public string GetSafeLowerPrefixBundleId() {
@@ -1009,12 +1009,12 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 			// Unlike BundleIdentifier, missing entries here give the wildcard id instead of
 			// falling back to defaultProductName.
 			if(_shortBundleIds != null){
-				string _appId = _shortBundleIds.SafeGet(appType, string.Empty);
+				string shortBundleId = _shortBundleIds.SafeGet(appType, string.Empty);
 
-				if(string.IsNullOrEmpty(_appId)){
+				if(string.IsNullOrEmpty(shortBundleId)){
 					return GetSafePrefixBundleId() + ".*";
 				}else{
-					return GetSafePrefixBundleId() + "." + _appId;
+					return GetSafePrefixBundleId() + "." + shortBundleId;
 				}
 			}
 			
@@ -1083,11 +1083,11 @@ public class AppSettings : BaseScriptableObject<FullSerializerSerializer>
 					};
 				}
 
-				bool _valid = _usePatchOBB.SafeGet(_activeAppType, false);
+				bool usePatch = _usePatchOBB.SafeGet(_activeAppType, false);
 
 				// Patch OBB counts only while the application binary is split for the same app
 				// type.
-				return _valid && SplitApplicationBinary;
+				return usePatch && SplitApplicationBinary;
 			}
 			set {
 				if(_usePatchOBB == null){

@@ -45,11 +45,11 @@ namespace HutongGames.PlayMaker.Actions
 				numberOnThisGObj = 10;
 			}
 
-			bool isThisNUmberCorrect = numberOnThisGObj == CorrectNum.Value;
+			bool isThisNumberCorrect = numberOnThisGObj == CorrectNum.Value;
 
 			// The prefix is added to the name, so running this twice on one object changes its
 			// first character and the next parse fails.
-			if(isThisNUmberCorrect)
+			if(isThisNumberCorrect)
 			{
 				go.name = "R" + go.name;
 				go.transform.parent = CorrectGObjParent.Value.transform;

@@ -18,13 +18,13 @@ namespace HutongGames.PlayMaker.Actions
 		public FsmGameObject ParentGO;
 		public FsmGameObject StoreGO;
 
-		private GameObject go, go1;
-		private Vector3 pos, pos1;
+		private GameObject go, parent;
+		private Vector3 pos, childPos;
 
         public override void OnEnter()
         {
 			go = Fsm.GetOwnerDefaultTarget(gameObject);
-			go1 = ParentGO.Value;
+			parent = ParentGO.Value;
 
 			pos = go.transform.position;
 
@@ -32,15 +32,15 @@ namespace HutongGames.PlayMaker.Actions
 			// that also happens when ParentGO has no children.
 			float minDist = 99999;
 
-			for(int i = 0; i < go1.transform.childCount; i++)
+			for(int i = 0; i < parent.transform.childCount; i++)
 			{
-				GameObject temp = go1.transform.GetChild(i).gameObject;
+				GameObject child = parent.transform.GetChild(i).gameObject;
 
-				pos1 = temp.transform.position;
+				childPos = child.transform.position;
 
-				float dx = pos1.x - pos.x;
-				float dy = pos1.y - pos.y;
-				float dz = pos1.z - pos.z;
+				float dx = childPos.x - pos.x;
+				float dy = childPos.y - pos.y;
+				float dz = childPos.z - pos.z;
 
 				// Switching off an axis ignores it, so with Z off the distance is measured in the
 				// XY plane only.
@@ -53,7 +53,7 @@ namespace HutongGames.PlayMaker.Actions
 				// Strict less-than keeps the first child found when two are equally close.
 				if(dist < minDist)
 				{
-					StoreGO.Value = temp;
+					StoreGO.Value = child;
 					minDist = dist;
 				}
 			}

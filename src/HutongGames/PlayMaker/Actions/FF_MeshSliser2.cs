@@ -40,17 +40,17 @@ namespace HutongGames.PlayMaker.Actions {
             var fromGO = Fsm.GetOwnerDefaultTarget(fromGameObject);
             // Pieces and silhouettes get separate parents, so silhouettes can be hidden together
             // by OffSiluet.
-            var dummy = new GameObject();
-            var silettdummy = new GameObject();
-            dummy.name = NameStartForGO.Value + "Parent";
-            silettdummy.name = NameStartForGO.Value + "Siluette_Parent";
-            dummy.transform.parent = fromGO.transform;
-            silettdummy.transform.parent = fromGO.transform;
-            dummy.transform.localPosition = Vector3.zero;
-            silettdummy.transform.localPosition = Vector3.zero;
-            if(OffSiluet.Value)silettdummy.SetActive(false);
-            dummy.transform.localScale = Vector3.one;
-            silettdummy.transform.localScale = Vector3.one;
+            var partsParent = new GameObject();
+            var siluetteParent = new GameObject();
+            partsParent.name = NameStartForGO.Value + "Parent";
+            siluetteParent.name = NameStartForGO.Value + "Siluette_Parent";
+            partsParent.transform.parent = fromGO.transform;
+            siluetteParent.transform.parent = fromGO.transform;
+            partsParent.transform.localPosition = Vector3.zero;
+            siluetteParent.transform.localPosition = Vector3.zero;
+            if(OffSiluet.Value)siluetteParent.SetActive(false);
+            partsParent.transform.localScale = Vector3.one;
+            siluetteParent.transform.localScale = Vector3.one;
 
             // GOWithFSMTemplate must have a PlayMakerFSM with a template, because every piece
             // copies it.
@@ -71,9 +71,9 @@ namespace HutongGames.PlayMaker.Actions {
             for (int i = 0; i < Points.Length; i++)
             {
                 var PartsObj = new GameObject();
-                PartsObj.transform.parent = dummy.transform;
+                PartsObj.transform.parent = partsParent.transform;
                 var SilettObj = new GameObject();
-                SilettObj.transform.parent = silettdummy.transform;
+                SilettObj.transform.parent = siluetteParent.transform;
                 PartsObj.name = NameStartForGO.Value+(i + 1);
                 // Vector3.back moves pieces one unit toward the camera so they draw in front of
                 // their silhouettes.
@@ -352,19 +352,19 @@ namespace HutongGames.PlayMaker.Actions {
             sil.transform.position += new Vector3(centerX*(NewPosKoefSiluet.Value+0.1f), centerY * (NewPosKoefSiluet.Value+0.1f), 0);
 
             // Piece and silhouette share one mesh, so changing it changes both.
-            Mesh scull = new Mesh();
+            Mesh pieceMesh = new Mesh();
             // The mesh name is the last character of the piece name, which is only one digit, so
             // pieces 1 and 11 share a name.
-            scull.name = "" + go.name[go.name.Length - 1];
-            scull.vertices = vert3Array;
+            pieceMesh.name = "" + go.name[go.name.Length - 1];
+            pieceMesh.vertices = vert3Array;
             // UVs are the unit square points, so each piece shows its own part of the original
             // texture.
-            scull.uv = vert2Array;
-            scull.triangles = indexes;
+            pieceMesh.uv = vert2Array;
+            pieceMesh.triangles = indexes;
             MeshFilter filter = go.AddComponent<MeshFilter>();
             MeshFilter filter2 = sil.AddComponent<MeshFilter>();
-            filter.mesh = scull;
-            filter2.mesh = scull;
+            filter.mesh = pieceMesh;
+            filter2.mesh = pieceMesh;
 
             // The collider follows the vertex order, which runs around the fan outline.
             PolygonCollider2D coll = go.AddComponent<PolygonCollider2D>();

@@ -16,7 +16,7 @@ namespace HutongGames.PlayMaker.Actions
     public FsmVector3 StartPos;
     public FsmVector3 deltaPos;
 
-    private Shader S;
+    private Shader shader;
     private GameObject go;
     private string shaderName = "Custom/OutlineShader";
 
